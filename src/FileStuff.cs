@@ -161,6 +161,10 @@ public class FileStuff : MonoBehaviour
 
     public static void WritePassStats(string data)
     {
+        using (TextWriter tw = new StreamWriter(passStatsPath, true)) {
+            tw.WriteLine(data);
+            tw.Close();
+        }
     }
 
 
@@ -473,7 +477,7 @@ public static void WriteTeamStats(string league)
                 // Setup Hosting 
                 if (line[2] == "0")              // Friend is hosting
                 {
-                GameAI.whoIsHome = "Foe";
+                GameAI.whoIsHome = "Friend";
                 GameAI.onOffense = "Foe";
                 GameAI.playersOnOffense = GameAI.playersOnOffenseFoe;
                 GameAI.lineOfScrimmage = GameAI.startAtFoe;
@@ -486,7 +490,7 @@ public static void WriteTeamStats(string league)
                 }
                 else                            // Foe is hosting
                 {
-                GameAI.whoIsHome = "Friend";
+                GameAI.whoIsHome = "Foe";
                 GameAI.onOffense = "Friend";
                 GameAI.playersOnOffense = GameAI.playersOnOffenseFriend;
                 GameAI.lineOfScrimmage = GameAI.startAtFriend;

@@ -183,8 +183,8 @@ public class GameAI : MonoBehaviour
         Field = GameObject.Find("Field");  // So we can call other scripts and controls elements on the field prefab.
         Football = GameObject.Find("Football");
         AudioMgr = GameObject.Find("AudioManager").GetComponent<AudioMgr>();
-        CameraMgr = Field.GetComponent<CameraMgr>();
-        CanvasMgr = Field.GetComponent<CanvasMgr>();
+        CameraMgr = GameObject.Find("CommonMgr").GetComponent<CameraMgr>();
+        CanvasMgr = GameObject.Find("CommonMgr").GetComponent<CanvasMgr>();
         Defense = Field.GetComponent<Defense>();
         Playbook = Field.GetComponent<Playbook>();
         Team = Field.GetComponent<Team>();
@@ -469,6 +469,7 @@ public class GameAI : MonoBehaviour
 
                     // Block -- write the new season stats.
                     FileStuff.WriteSeasonStats(league);
+                    FileStuff.WriteTeamStats(league);
 
                     // Block -- Re-read the season stats for the scoreboard.
                     FileStuff.ReadSeasonStats(league);

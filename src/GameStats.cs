@@ -675,3 +675,37 @@ public class PsychClusterA {
 		seasonCatches[4] = GameStats.seasonCatches[4];
 	}
 }
+
+/// <summary>
+/// League B's snapshot of season catches, as PsychClusterA is league A's.
+/// </summary>
+[System.Serializable]
+public class PsychClusterB {
+	public int[] seasonCatches;
+
+    public PsychClusterB()
+    {
+		seasonCatches = new int[5];
+		for (int i = 0; i < 5; i++)
+		{
+			seasonCatches[i] = GameStats.seasonCatches[i];
+		}
+	}
+}
+
+/// <summary>
+/// League C's snapshot of season catches, as PsychClusterA is league A's.
+/// </summary>
+[System.Serializable]
+public class PsychClusterC {
+	public int[] seasonCatches;
+
+    public PsychClusterC()
+    {
+		seasonCatches = new int[5];
+		for (int i = 0; i < 5; i++)
+		{
+			seasonCatches[i] = GameStats.seasonCatches[i];
+		}
+	}
+}
