@@ -45,7 +45,7 @@ public class Defense : MonoBehaviour
             else
             {
                 Vector3 manSpot = GameAI.playerObjects[men[i]].GetComponent<PlayerAI>().headToPosition;
-                spot = new Vector3(OwnSideX(defenders[i], i == 0 ? 2f : 5f), 0f, manSpot.z);
+                spot = new Vector3(OwnSideX(defenders[i], 5f), 0f, manSpot.z);
             }
             PlayerXai.defAlignmentX = spot.x;
             PlayerXai.defAlignmentZ = spot.z;

@@ -11,10 +11,6 @@ namespace UnityEngine
         private bool kinematic;
         private Vector3 force;
         private Vector3 impulse;
-        private bool hasMove;
-        private Vector3 moveTarget;
-        private bool hasTurn;
-        private Quaternion turnTarget;
         internal bool grounded;
 
         public float mass = 1f;
@@ -64,32 +60,21 @@ namespace UnityEngine
         }
 
         // Applied at the next physics step.
+        // A body that is not kinematic is moved at once, as the engine teleports it.
         public void MovePosition(Vector3 p)
         {
-            hasMove = true;
-            moveTarget = p;
+            transform.position = p;
         }
 
         public void MoveRotation(Quaternion r)
         {
-            hasTurn = true;
-            turnTarget = r;
+            transform.rotation = r;
         }
 
         public bool IsSleeping() => !kinematic && grounded && velocity.sqrMagnitude < 1e-4f;
 
         internal void Integrate(float dt)
         {
-            if (hasMove)
-            {
-                transform.position = moveTarget;
-                hasMove = false;
-            }
-            if (hasTurn)
-            {
-                transform.rotation = turnTarget;
-                hasTurn = false;
-            }
             if (!kinematic)
             {
                 float m = mass > 0f ? mass : 1f;

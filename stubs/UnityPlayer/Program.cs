@@ -124,6 +124,13 @@ public static class Program
         sb.AppendLine(string.Format("status: mode {0} {1} | score Friend {2} Foe {3} | clock {4}:{5:00} | down {6} | line {7:F1} | offense {8} | ball holder {9} | ball {10:F1},{11:F1},{12:F1}",
             mode, state, GameAI.scoreFriend, GameAI.scoreFoe, GameAI.clockMin, GameAI.clockSec, GameAI.down,
             GameAI.lineOfScrimmage, GameAI.onOffense ?? "-", GameAI.hasBall ?? "none", ball.x, ball.y, ball.z));
+        sb.Append("players:");
+        for (int i = 0; i < 10; i++)
+        {
+            Vector3 p = GameObject.Find(i.ToString()).transform.position;
+            sb.Append(string.Format(" {0}@{1:F0},{2:F0}", i, p.x, p.z));
+        }
+        sb.AppendLine();
         return sb.ToString();
     }
 }
