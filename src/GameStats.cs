@@ -105,7 +105,7 @@ public class GameStats : MonoBehaviour {
 		if (player == "EndOfGame") {
 			FileStuff.AppendGameRecord(System.DateTime.Now.ToString("HH:mm:ss") + " PC:" + GameAI.playClicks + "  " + action);			
 		} else if (player == "Friend" || player == "Foe") {
-			if (action == "Out of bounds" || action == "Touchback") {
+			if (action.StartsWith("Out of bounds") || action == "Touchback") {
 				if (player == "Friend") {
 					GameStats.turnovers[0]++;
 				} else if (player == "Foe") {
@@ -117,7 +117,7 @@ public class GameStats : MonoBehaviour {
 				} else if (player == "Foe") {
 					GameStats.lostOnDowns[1]++;
 				}
-			} else if (action == "Safety") {
+			} else if (action == "safety") {
 				if (player == "Friend") {
 					GameStats.safeties[0]++;
 				} else if (player == "Foe") {

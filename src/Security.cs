@@ -55,13 +55,13 @@ public static class Security
     }
 
     /// <summary>
-    /// Keeps letters, digits, white space as single spaces and plain punctuation, at most 500
-    /// characters, in userFeedback, and returns it.
+    /// Drops markup tags, keeps letters, digits, white space as single spaces and plain
+    /// punctuation, at most 500 characters, in userFeedback, and returns it.
     /// </summary>
     public static string ValidateFeedback(string feedback)
     {
         StringBuilder clean = new StringBuilder();
-        foreach (char c in feedback ?? "")
+        foreach (char c in Regex.Replace(feedback ?? "", "<[^>]*>", ""))
         {
             if (char.IsWhiteSpace(c))
             {

@@ -146,7 +146,7 @@ public class GameServer
     private static string OneLine(string text) => (text ?? "").Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
 }
 
-public static class Program
+static class Program
 {
     public static void Main(string[] args)
     {

@@ -53,7 +53,7 @@ public static class Scene
 
         GameObject ball = new GameObject("Football");
         ball.transform.position = new Vector3(50f, 1f, 25f);
-        ball.AddComponent<Rigidbody>().mass = 0.35f;
+        ball.AddComponent<Rigidbody>().mass = 0.34f;
         ball.AddComponent<SphereCollider>().radius = 0.2f;
         ball.AddComponent<FootballCS>();
         new GameObject("FootballTarget");
