@@ -61,6 +61,9 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
-        Directory.Delete(Data, true);
+        if (Directory.Exists(Data))
+        {
+            Directory.Delete(Data, true);
+        }
     }
 }
