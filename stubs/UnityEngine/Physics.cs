@@ -317,6 +317,38 @@ namespace UnityEngine
                 }
             }
             Contacts(colliders);
+            Separate();
+        }
+
+        // Two solid bodies that both move by physics are pushed apart across the field, the
+        // lighter one the more, so bodies don't stand inside each other.
+        private static void Separate()
+        {
+            foreach (var pair in touching)
+            {
+                Rigidbody ra = pair.Key.Item1.attachedRigidbody, rb = pair.Key.Item2.attachedRigidbody;
+                float sa = Radius(pair.Key.Item1), sb = Radius(pair.Key.Item2);
+                if (pair.Value || ra == null || rb == null || ra.isKinematic || rb.isKinematic || sa == 0f || sb == 0f)
+                {
+                    continue;
+                }
+                Vector3 d = rb.transform.position - ra.transform.position;
+                d.y = 0f;
+                float overlap = sa + sb - d.magnitude;
+                if (overlap <= 0f)
+                {
+                    continue;
+                }
+                Vector3 n = d.magnitude > 1e-4f ? d / d.magnitude : Vector3.right;
+                float share = ra.mass / (ra.mass + rb.mass);
+                ra.transform.position -= n * overlap * (1f - share);
+                rb.transform.position += n * overlap * share;
+            }
+        }
+
+        private static float Radius(Collider c)
+        {
+            return c is SphereCollider s ? s.radius : c is CapsuleCollider k ? k.radius : 0f;
         }
 
         private static void Contacts(List<Collider> colliders)
