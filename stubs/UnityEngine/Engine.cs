@@ -227,7 +227,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public object waitFor;
-            public double until;
             public int frame;
             public Coroutine handle = new Coroutine();
         }
@@ -254,13 +253,12 @@ namespace UnityEngine
             routines.RemoveAll(r => r.handle.done);
         }
 
-        // null (or anything else): next frame; WaitForSeconds: scaled time; Coroutine and
-        // AsyncOperation (a web request): until done.
+        // null (or anything else): next frame; Coroutine and AsyncOperation (a web request): until
+        // done.
         private static bool Ready(Routine r)
         {
             switch (r.waitFor)
             {
-                case WaitForSeconds _: return Time.frameTime >= r.until - 1e-6;
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
                 default: return frameCount > r.frame;
@@ -297,7 +295,6 @@ namespace UnityEngine
                 }
                 r.waitFor = y;
                 r.frame = frameCount;
-                r.until = y is WaitForSeconds w ? Time.frameTime + w.seconds : 0;
                 return;
             }
             r.handle.done = true;

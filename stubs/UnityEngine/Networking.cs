@@ -71,10 +71,7 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public bool isDone => task != null && task.IsCompleted;
-        public bool isNetworkError => result == Result.ConnectionError;
-        public bool isHttpError => result == Result.ProtocolError;
 
-        public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET");
 
         public static UnityWebRequest Post(string url, WWWForm form)
         {

@@ -123,17 +123,6 @@ namespace UnityEngine
         internal bool done;
     }
 
-    // Waits in scaled game time.
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone => true;

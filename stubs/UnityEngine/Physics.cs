@@ -1,6 +1,6 @@
 // Stand-in for the engine's physics, kept plain: rigidbodies move by gravity, forces and
-// velocity; a MeshCollider is a flat ground; spheres and capsules only report overlaps (no
-// push-apart); contacts send the OnTrigger*/OnCollision* messages.
+// velocity; a MeshCollider is a flat ground; spheres and capsules report overlaps, and two solid
+// moving bodies are pushed apart; contacts send the OnTrigger*/OnCollision* messages.
 using System;
 using System.Collections.Generic;
 
@@ -174,11 +174,8 @@ namespace UnityEngine
             collider = other;
         }
 
-        // The collider that was hit, its object, and its rigidbody's (or its own) transform.
+        // The collider that was hit.
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
     }
 
     public struct Ray

@@ -71,8 +71,6 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         // A child by name, or by a path of names such as "U/LU/LL".
         public Transform Find(string path)
