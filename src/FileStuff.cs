@@ -66,6 +66,7 @@ public class FileStuff : MonoBehaviour
         pathClusterA = Application.persistentDataPath + "/ClusterA";
         gameLogPath = Application.persistentDataPath + "/GameLog.txt";
         gameRecordPath = Application.persistentDataPath + "/GameRecord.txt";
+        CreateLogFile();
 
 
         //***************************************************

@@ -33,4 +33,26 @@ public class ScreenTests
         play.Run("press Play");
         Assert.True(Play.Shown("CanvasChooseGame"));
     }
+
+    [Fact]
+    public void ExpiredVersionGoesToTheNoticeAndTheOtherButtonsToTheirScreens()
+    {
+        using Play play = new Play();
+        Security.EXPIRED = true;
+        play.Run("press Play");
+        Assert.True(Play.Shown("CanvasNotify"));
+        Assert.False(Play.Shown("CanvasChooseGame"));
+        Assert.Contains("expired", Play.Text("TMPNotifyWords"));
+        play.Run("press AfterNotify");
+        Assert.True(Play.Shown("CanvasIntro"));
+        play.Run("press ToggleStats");
+        Assert.True(Play.Shown("CanvasFeedback"));
+        play.Run("press PlayAgain");
+        Assert.True(Play.Shown("CanvasChooseGame"));
+        play.Run("press Docs");
+        Assert.True(Play.Shown("CanvasDocs"));
+        Assert.False(UnityEngine.Application.quitRequested);
+        play.Run("press FBexit");
+        Assert.True(UnityEngine.Application.quitRequested);
+    }
 }

@@ -53,6 +53,7 @@ public sealed class WebTests : IDisposable
             Assert.True(Play.Shown("CanvasWelcome"));
             Assert.StartsWith("fan@example.com,", Read(server.RegistrationsPath));
             Assert.True(File.Exists(Path.Combine(play.Data, "ClusterA")));
+            Assert.Contains("Sent to web - email: fan@example.com", play.File("GameLog.txt"));
             data = play.Data;
             using Play next = new Play(data);
             next.Run("wait 2");
