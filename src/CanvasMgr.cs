@@ -136,8 +136,8 @@ public class CanvasMgr : MonoBehaviour {
 			if(eMsg == "~good~") { validationPass++; } else { InputPassword.text = eMsg; }
 			// Both email and password must pass before anything is sent.
 			if(validationPass == 2) {
-				// WebStuff is never assigned in this class, so this call depends on it being set
-				// elsewhere.
+				// WebStuff is never assigned in this class; its coroutines are static, so the call
+				// needs no instance.
 				StartCoroutine(WebStuff.Register(useEmail, usePwd));
 				// The log entry is written as soon as the request coroutine starts, not when it
 				// finishes.
