@@ -30,9 +30,17 @@ public static class Program
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
-            if (!Run(line))
+            try
             {
-                break;
+                if (!Run(line))
+                {
+                    break;
+                }
+            }
+            catch (Exception e)
+            {
+                // As the engine does with a script's exception: it is printed and play goes on.
+                Console.WriteLine("exception in \"" + line.Trim() + "\": " + e.GetType().Name + ": " + e.Message);
             }
         }
         return 0;
