@@ -677,35 +677,15 @@ public class PsychClusterA {
 }
 
 /// <summary>
-/// League B's snapshot of season catches, as PsychClusterA is league A's.
+/// League B's snapshot of season catches, taken as PsychClusterA takes league A's.
 /// </summary>
 [System.Serializable]
-public class PsychClusterB {
-	public int[] seasonCatches;
-
-    public PsychClusterB()
-    {
-		seasonCatches = new int[5];
-		for (int i = 0; i < 5; i++)
-		{
-			seasonCatches[i] = GameStats.seasonCatches[i];
-		}
-	}
+public class PsychClusterB : PsychClusterA {
 }
 
 /// <summary>
-/// League C's snapshot of season catches, as PsychClusterA is league A's.
+/// League C's snapshot of season catches, taken as PsychClusterA takes league A's.
 /// </summary>
 [System.Serializable]
-public class PsychClusterC {
-	public int[] seasonCatches;
-
-    public PsychClusterC()
-    {
-		seasonCatches = new int[5];
-		for (int i = 0; i < 5; i++)
-		{
-			seasonCatches[i] = GameStats.seasonCatches[i];
-		}
-	}
+public class PsychClusterC : PsychClusterA {
 }
