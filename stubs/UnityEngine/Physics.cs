@@ -324,12 +324,13 @@ namespace UnityEngine
             foreach (var pair in touching)
             {
                 Rigidbody ra = pair.Key.Item1.attachedRigidbody, rb = pair.Key.Item2.attachedRigidbody;
-                float sa = Radius(pair.Key.Item1), sb = Radius(pair.Key.Item2);
+                pair.Key.Item1.Shape(out Vector3 a0, out Vector3 a1, out float sa);
+                pair.Key.Item2.Shape(out Vector3 b0, out Vector3 b1, out float sb);
                 if (pair.Value || ra == null || rb == null || ra.isKinematic || rb.isKinematic || sa == 0f || sb == 0f)
                 {
                     continue;
                 }
-                Vector3 d = rb.transform.position - ra.transform.position;
+                Vector3 d = (b0 + b1 - a0 - a1) * 0.5f;
                 d.y = 0f;
                 float overlap = sa + sb - d.magnitude;
                 if (overlap <= 0f)
@@ -341,11 +342,6 @@ namespace UnityEngine
                 ra.transform.position -= n * overlap * (1f - share);
                 rb.transform.position += n * overlap * share;
             }
-        }
-
-        private static float Radius(Collider c)
-        {
-            return c is SphereCollider s ? s.radius : c is CapsuleCollider k ? k.radius : 0f;
         }
 
         private static void Contacts(List<Collider> colliders)
