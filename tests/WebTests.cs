@@ -85,7 +85,8 @@ public sealed class WebTests : IDisposable
     public void TeamNamesAreCheckedSavedAndReadAtTheNextLoad()
     {
         using Play play = new Play();
-        play.Run("press Play", "press PracticeO", "wait 2");
+        play.Run("press Play", "press PracticeO", "wait 2", "screen 10");
+        Assert.True(Play.Shown("CanvasTeam"));
         string[] names = { "TeamName Thirteen", "Ann", "Bo", "Cy", "Di", "Ed" };
         play.Run("type TMPInputTeamName " + names[0]);
         for (int i = 0; i < 5; i++)
@@ -94,6 +95,7 @@ public sealed class WebTests : IDisposable
         }
         play.Run("press TeamDone");
         Assert.Equal("Use 1 to 12 letters or digits.", Play.Text("TMPInputTeamName"));
+        Assert.True(Play.Shown("CanvasTeam"));
         Assert.False(File.Exists(Path.Combine(play.Data, "TeamNamesD.txt")));
         play.Run("type TMPInputTeamName Rovers", "press TeamDone");
         Assert.True(Play.Shown("CanvasChooseGame"));

@@ -4,6 +4,7 @@
 //   type INPUT TEXT  fill an input field       key K       press a key for one frame
 //   hold K N       hold a key for N frames       mouse X Z   point at field point X,Z
 //   click left|right  click for one frame        wait N      run N frames of 0.02 s
+//   screen N       show screen N (CanvasMgr.CanvasChangeTo), as a scene button set to N does
 //   show           the enabled canvases and a status line      quit
 using System;
 using System.IO;
@@ -60,6 +61,10 @@ public static class Program
         {
             case "press":
                 GameObject.Find("CommonMgr").GetComponent<CanvasMgr>().ButtonPushed(words[1]);
+                Engine.Step();
+                break;
+            case "screen":
+                GameObject.Find("CommonMgr").GetComponent<CanvasMgr>().CanvasChangeTo(int.Parse(words[1]));
                 Engine.Step();
                 break;
             case "type":
