@@ -206,7 +206,7 @@ public class CanvasMgr : MonoBehaviour {
 		if(btnCall == "Resume") {
 			CameraMgr.SwitchCamera("player");
 			CanvasChangeTo(6);
-			GameAI.INPLAY = true;
+			GameAI.INPLAY = GameAI.INPLAY || GameAI.PAUSEINPLAY;
 			GameAI.PAUSE = false;
 		}
 		if(btnCall == "Docs") { 

@@ -103,9 +103,8 @@ public class CanvasPlayData : MonoBehaviour {
         // Routes show only for our own offense after the first advance; every other case blanks
         // them.
         if(!GameAI.FIRSTADVANCE && GameAI.onOffense == "Friend" && GameAI.teamWithBall == "Friend") {
-            // P1 uses raw z as its x position, while the others scale z by about 17 with an
-            // offset.
-            float showRouteStart = GOp1.transform.position.z;
+            // Each label scales z by about 17 with an offset.
+            float showRouteStart = -425f+(GOp1.transform.position.z*17);
             ShowRoute1.anchoredPosition = new Vector3(showRouteStart, 50, 0);
             string useRoute = GOp1.GetComponent<PlayerAI>().routeDescription;
             // Depth is shown at one tenth, so a depth of 150 displays as 15.

@@ -312,9 +312,9 @@ public class FootballCS : MonoBehaviour
         rb.isKinematic = false;
     } // End Deflection()
 
-    public void IsBallSleeping()
+    public bool IsBallSleeping()
     {
-        rb.IsSleeping();
+        return rb.IsSleeping();
     }
 
     public void CheckForTST(string check)

@@ -315,14 +315,15 @@ public class GameAI : MonoBehaviour
                 return;
             }
 
-            // After a schedule read failure this function still goes on to set up the game, using
-            // whatever team values are already loaded.
+            // After a schedule read failure the game is not set up.
             if (FileStuff.ReadSchedule(league, seasonGameNumber) != "playGame")
             {
                 // didn't read schedule correctly.
                 CanvasMgr.afterNotify = 1;
                 CanvasMgr.TMPNotifyWords.text = "Can't read schedule. Restart game, if this does not work send email.";
                 CanvasMgr.CanvasChangeTo(99); // take to notifications.
+                PLAYGAME = false;
+                return;
             }
         }
 
@@ -462,6 +463,7 @@ public class GameAI : MonoBehaviour
                 {
                     // Block -- Write the game results to a master file
                     Security.AUTHORIZED = false;
+                    gameResultFriend = scoreFriend > scoreFoe ? "W" : scoreFoe > scoreFriend ? "L" : "T";
                     FileStuff.AppendGameRecord(gameResultFriend + " Friend " + scoreFriend.ToString() + "  Foe " + scoreFoe.ToString());
 
                     // Block -- Update the computer games for later season games
@@ -492,9 +494,8 @@ public class GameAI : MonoBehaviour
                 // + BLOCK GO Message
                 GOsplash = "GAME OVER";
                 GOsplash += "\n";
-                // gameResultFriend is set here, after the append above already used it on the same
-                // frame. The first write therefore holds the value left over from before this
-                // evaluation.
+                // gameResultFriend is set here again with the message, as it was for the append
+                // above.
                 if (scoreFriend > scoreFoe)
                 {
                     GOsplash += "You Won !";
@@ -697,15 +698,16 @@ public class GameAI : MonoBehaviour
             if (PAUSE)
             {
                 CameraMgr.SwitchCamera("text");
-                // Clearing INPLAY also stops the clock and play counters. Unpausing sets INPLAY
-                // again even if no play was running.
+                // Clearing INPLAY also stops the clock and play counters. PAUSEINPLAY keeps whether
+                // a play was running, so unpausing sets INPLAY again only then.
+                PAUSEINPLAY = INPLAY;
                 INPLAY = false;
                 CanvasMgr.CanvasChangeTo(7);
             }
             else
             {
                 CameraMgr.SwitchCamera("player");
-                INPLAY = true;  // accept human steering.
+                INPLAY = INPLAY || PAUSEINPLAY;  // accept human steering.
                 // Canvas 6 is shown when unpausing and canvas 7 while paused.
                 CanvasMgr.CanvasChangeTo(6);
             }
@@ -914,13 +916,12 @@ public class GameAI : MonoBehaviour
         {
             OUTOFBOUNDS = false;
 
-            // Only the Friend offense is checked against the goal lines. A Foe ball out past a
-            // goal line keeps its x position.
-            if (onOffense == "Friend" && Football.transform.position.x <= goalLineN)
+            // A ball out past a goal line restarts at a start line, whichever side had it.
+            if (Football.transform.position.x <= goalLineN)
             {
                 lineOfScrimmage = startAtFoe;
             }
-            else if (onOffense == "Friend" && Football.transform.position.x >= goalLineS)
+            else if (Football.transform.position.x >= goalLineS)
             {
                 lineOfScrimmage = startAtFriend;
             }
@@ -1073,8 +1074,8 @@ public class GameAI : MonoBehaviour
             lineOfScrimmage = startAtFoe;
         }
 
-        // This clears ONDRIVE as well, so the down == 1 check below is the only thing that
-        // restarts drive tracking.
+        // ONDRIVE is kept, so a drive goes on until a drive end records it; down == 1 starts a new
+        // one.
         ClearToggles();  // Reset game modulators for a fresh start.
 
         // If we have a new drive, start tracking it.
@@ -1322,7 +1323,6 @@ public class GameAI : MonoBehaviour
         INLERP = false;
         INPLAY = false;
         LOOSEBALL = false;
-        ONDRIVE = false;
         OUTOFBOUNDS = false;
         PASS = false;
         PASSBALLREADY = false;

@@ -177,7 +177,6 @@ public class GameStats : MonoBehaviour {
 			else if (footballX > GameAI.goalLineS) {
 				yardage = yardage - Mathf.Round(footballX - GameAI.goalLineS);
 			}
-			GameAI.yardageReason = "possTD";
       	}
 
         if (!int.TryParse(player, out nbr)) {
@@ -446,6 +445,10 @@ public class GameStats : MonoBehaviour {
     /// </summary>
     public static void AccumulateTotals()
     {
+        // LogStat already counts passes, catches and interceptions in the team slots, so those
+        // are summed from the players afresh.
+        passes[10] = passes[11] = catches[10] = catches[11] = 0;
+        interceptions[10] = interceptions[11] = intercepts[10] = intercepts[11] = 0;
         for (int i = 0; i <= 4; i++)
         {
             catches[10] += catches[i];
@@ -518,7 +521,7 @@ public class GameStats : MonoBehaviour {
     /// <summary>
     /// The drive rating is the percent of the distance to goal that was covered. For example,
     /// Friend from 70 to 40 with goalLineN 10 gives 30 / 60 * 100 = 50. A start on the goal line
-    /// divides by zero.
+    /// divides by zero. A Foe drive goes toward higher x, so its distance counts the other way.
     /// </summary>
     public static void RecordDrive(string driveTeam, float start, float end)
     {
@@ -537,7 +540,7 @@ public class GameStats : MonoBehaviour {
         {
             drives[1]++;
             totalField = GameAI.goalLineS - start;
-            pctDrive = distance / totalField * 100f;
+            pctDrive = -distance / totalField * 100f;
             drivePoints[1, drives[1]] = pctDrive;
         }
 
@@ -573,6 +576,8 @@ public class GameStats : MonoBehaviour {
 		GameStats.tackles = new int[12];
 		GameStats.touchdowns = new int[12];
 		GameStats.yac = new float[12];
+		GameStats.drives = new int[2];
+		GameStats.drivePoints = new float[2,30];
 
 		GameStats.groundings = new int[2];
 		GameStats.lostOnDowns = new int[2];

@@ -72,6 +72,7 @@ public class Playbook : MonoBehaviour
             roll = UnityEngine.Random.Range(0, 100);
             foreach (String pos in FoePlays)
             {
+                if (pos == null) break;
                 fields = pos.Split(',');
                 if (roll < Int32.Parse(fields[1]))
                 {
@@ -208,6 +209,7 @@ public class Playbook : MonoBehaviour
             roll = UnityEngine.Random.Range(0, 100);
             foreach (String pos in FriendPlays)
             {
+                if (pos == null) break;
                 fields = pos.Split(',');
                 if (roll < Int32.Parse(fields[1]))
                 {

@@ -670,7 +670,7 @@ public class PlayerAI : MonoBehaviour
                 headToPosition = new Vector3(100, 0f, transform.position.z);
             }
 
-            if (CompareTag("Foe") && Football.transform.position.x > transform.position.x)
+            if (CompareTag("Foe") && Football.transform.position.x < transform.position.x)
             {
                 headToPosition = new Vector3(0, 0f, transform.position.z);
             }
@@ -886,8 +886,8 @@ public class PlayerAI : MonoBehaviour
 
         float distanceToDefender = Vector3.Distance(myFutureXYZ, defFutureXYZ);
 
-        // Operator order applies directionAdjust only to the defender's x, not to the difference.
-        if (transform.position.x - GameAI.playerObjects[closestOpponent].transform.position.x * directionAdjust < 0)
+        // The defender is in front when he is further up field than the carrier.
+        if ((transform.position.x - GameAI.playerObjects[closestOpponent].transform.position.x) * directionAdjust < 0)
         {
             passingIsReasonable = true;
         }
@@ -970,7 +970,7 @@ public class PlayerAI : MonoBehaviour
             if (giveCallToTeammateHere == "none")
             {
                 float random = UnityEngine.Random.Range(0, 99);
-                float bar = passToDeepestPct / (passToDeepestPct + passToMostOpenPct); //not considering passToBreakAwayPct here
+                float bar = 100f * passToDeepestPct / (passToDeepestPct + passToMostOpenPct); //not considering passToBreakAwayPct here
                 if (random < bar)
                 {
                     passToSelected = "deepest";
@@ -1324,6 +1324,9 @@ public class PlayerAI : MonoBehaviour
             catch (System.Exception e)
             {
                 Debug.Log("pai 494 try/catch exception P" + name + " tag " + tag + " routeName " + routeName + " routeSegment: " + routeSegment + " Exception: " + e);
+                // Past the route's end the last segment is run again.
+                routeSegment--;
+                routeSegmentTime += playerRoute[routeSegment, 2];
             }
 
             // Offsets are subtracted and scaled by directionAdjust so one route table serves both

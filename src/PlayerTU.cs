@@ -897,7 +897,7 @@ public class PlayerTU : MonoBehaviour
         if (rotateLR == "L")
         {
           beforeCutForward = transform.forward;
-          beforeCutProjection = transform.forward * (speedMaxF);
+          beforeCutProjection = transform.position + transform.forward * (speedMaxF);
         }
         rotateLR = "R";
       }
@@ -906,7 +906,7 @@ public class PlayerTU : MonoBehaviour
         if (rotateLR == "R")
         {
           beforeCutForward = transform.forward;
-          beforeCutProjection = transform.forward * (speedMaxF);
+          beforeCutProjection = transform.position + transform.forward * (speedMaxF);
         }
         rotateLR = "L";
       }

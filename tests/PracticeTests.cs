@@ -74,6 +74,10 @@ public class PracticeTests
         play.Run("key F");
         Assert.True(GameAI.PREPLAY);
         Assert.True(play.Until(() => GameAI.READY));
+        play.Run("key P", "key P");
+        Assert.False(GameAI.INPLAY);
+        play.Run("key P", "press Resume");
+        Assert.False(GameAI.INPLAY);
         play.Run("click right");
         Assert.True(play.Until(() => GameAI.hasBall == "0", 100));
         Vector3 qb = GameObject.Find("0").transform.position;

@@ -40,8 +40,13 @@ public class RuleTests
         Assert.Equal("Foe", GameAI.teamWithBall);
 
         GameAI.hasBall = "8";
+        GameAI.ONDRIVE = true;
+        GameAI.driveTeam = "Foe";
+        GameAI.driveStart = GameAI.startAtFoe;
         GameAI.TOUCHDOWN = true;
         Play.GameAI.EndOfPlay();
+        Assert.Equal(100f, GameStats.drivePoints[0, 1], 1);
+        Assert.Equal(100f, GameStats.drivePoints[1, 1], 1);
         Assert.Equal(7, GameAI.scoreFoe);
         Assert.Equal(GameAI.startAtFriend, GameAI.lineOfScrimmage);
         Assert.Equal("Friend", GameAI.onOffense);
@@ -66,6 +71,12 @@ public class RuleTests
         Assert.Equal(1, GameStats.lostOnDowns[0]);
         Assert.Equal("Foe", GameAI.teamWithBall);
         Assert.Equal(1, GameAI.down);
+        Assert.Equal(1, GameStats.drives[0]);
+
+        GameAI.PRACTICEOFFENSE = true;
+        GameAI.STARTGAME = true;
+        play.Run("wait 1");
+        Assert.Equal(0, GameStats.drives[0]);
     }
 
     [Fact]
@@ -189,5 +200,35 @@ public class RuleTests
         Assert.Equal(1, GameStats.lostOnDowns[1]);
         Assert.Equal(1, GameStats.turnovers[0]);
         Assert.Equal(0, GameStats.tackles[0]);
+
+        GameStats.LogStat("0", "pass", 80f);
+        GameStats.AccumulateTotals();
+        Assert.Equal(1, GameStats.passes[10]);
+        Assert.Equal(1, GameStats.catches[10]);
+        Assert.Equal(1, GameStats.interceptions[10]);
+        Assert.Equal(1, GameStats.intercepts[11]);
+    }
+
+    [Fact]
+    public void PossessionTouchdownCreditsTheYardsUpToTheGoalLine()
+    {
+        using Play play = Ready();
+        GameAI.yardageStart = 30f;
+        GameAI.POSSESSIONTOUCHDOWN = true;
+        GameAI.yardageReason = "puRet";
+        GameStats.LogStat("3", "touchdown", 5f);
+        Assert.Equal(20f, GameStats.pickupReturnYards[3]);
+    }
+
+    [Fact]
+    public void RouteShorterThanThePlayKeepsItsLastSegment()
+    {
+        using Play play = Ready();
+        PlayerAI receiver = GameObject.Find("1").GetComponent<PlayerAI>();
+        receiver.playerRoute = new int[,] { { -5, 0, 2 } };
+        receiver.routeDepth = 0;
+        play.Run("click right", "wait 40");
+        Assert.Equal(0, receiver.routeSegment);
+        Assert.InRange(receiver.headToPosition.x, 0f, 100f);
     }
 }

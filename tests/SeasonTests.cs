@@ -32,6 +32,7 @@ public class SeasonTests
         Assert.True(play.Until(() => GameAI.GAMEOVER));
         play.Run("wait 2");
         Assert.Matches("GAME OVER\nYou (Won !|Lost|Tied)", GameAI.GOsplash);
+        Assert.Contains(GameAI.gameResultFriend + " Friend " + GameAI.scoreFriend, play.File("GameRecord.txt"));
         string[] lines = File.ReadAllLines(SeasonFile(play));
         Assert.Equal(6, lines.Length);
         Assert.StartsWith("1,0,1,0,", lines[0]);
