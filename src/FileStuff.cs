@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine;
@@ -109,15 +108,15 @@ public class FileStuff : MonoBehaviour
     
     public static string ReadLogFile()
     {
-        string joe = "Log file not found.";
+        string logText = "Log file not found.";
       
         if (File.Exists(gameLogPath))
         {
             StreamReader sr = new StreamReader(gameLogPath);
-            joe = sr.ReadToEnd();
+            logText = sr.ReadToEnd();
             sr.Close();
         }
-        return joe;   
+        return logText;   
     }
 
     //***************************************************
@@ -176,62 +175,59 @@ public class FileStuff : MonoBehaviour
     public static void ReadPlayers(string league, string teamFriend, string teamFoe)
         {     
             var textFile = Resources.Load<TextAsset>("TeamFiles/Players");
-            var c = textFile.text.Split('\n');    // read all lines into list
-            var l = new List<string>(c);
-
-            foreach (string i in l)
+            foreach (string line in textFile.text.Split('\n'))
             {
-                var line = i.Split(',');
-                if (line[0] == league)
+                var fields = line.Split(',');
+                if (fields[0] == league)
                 {
-                    if (line[1] == teamFriend || line[1] == teamFoe)
+                    if (fields[1] == teamFriend || fields[1] == teamFoe)
                     {
-                    string joe = line[2];
+                    string playerKey = fields[2];
 
                     // Team 
-                    PlayerTU = GameAI.playerObjects[joe].GetComponent<PlayerTU>();
-                    PlayerTU.teamNbr = int.Parse(line[1]);
-                    PlayerTU.playerPOS = line[3];
-                    PlayerTU.playerName = line[4];
-                    PlayerTU.robot = line[5];
-                    PlayerTU.typeTU = line[6];
+                    PlayerTU = GameAI.playerObjects[playerKey].GetComponent<PlayerTU>();
+                    PlayerTU.teamNbr = int.Parse(fields[1]);
+                    PlayerTU.playerPOS = fields[3];
+                    PlayerTU.playerName = fields[4];
+                    PlayerTU.robot = fields[5];
+                    PlayerTU.typeTU = fields[6];
 
-                    PlayerTU.speedMaxF = float.Parse(line[7]);
-                    PlayerTU.speedMaxR = float.Parse(line[8]);
-                    PlayerTU.acceleration = float.Parse(line[9]);
-                    PlayerTU.deceleration = float.Parse(line[10]);  
+                    PlayerTU.speedMaxF = float.Parse(fields[7]);
+                    PlayerTU.speedMaxR = float.Parse(fields[8]);
+                    PlayerTU.acceleration = float.Parse(fields[9]);
+                    PlayerTU.deceleration = float.Parse(fields[10]);  
                     
-                    PlayerTU.cutDegreeForSpeed = float.Parse(line[11]);
-                    PlayerTU.cutDegreeForForward = float.Parse(line[12]);
-                    PlayerTU.cutLoss = float.Parse(line[13]);
-                    PlayerTU.rotateSpeed = float.Parse(line[14]);
-                    PlayerTU.stopDist = float.Parse(line[15]);
-                    PlayerTU.carryReduction = float.Parse(line[16]);
-                    PlayerTU.adrenalineRush = float.Parse(line[17].Substring(0, 1));
-                    PlayerTU.adrenalineTime = float.Parse(line[17].Substring(2, 1));     
-                    PlayerTU.reactO = float.Parse(line[18].Substring(0,2)) * .1f;    
-                    PlayerTU.reactD = float.Parse(line[18].Substring(3,2)) * .1f; 
+                    PlayerTU.cutDegreeForSpeed = float.Parse(fields[11]);
+                    PlayerTU.cutDegreeForForward = float.Parse(fields[12]);
+                    PlayerTU.cutLoss = float.Parse(fields[13]);
+                    PlayerTU.rotateSpeed = float.Parse(fields[14]);
+                    PlayerTU.stopDist = float.Parse(fields[15]);
+                    PlayerTU.carryReduction = float.Parse(fields[16]);
+                    PlayerTU.adrenalineRush = float.Parse(fields[17].Substring(0, 1));
+                    PlayerTU.adrenalineTime = float.Parse(fields[17].Substring(2, 1));     
+                    PlayerTU.reactO = float.Parse(fields[18].Substring(0,2)) * .1f;    
+                    PlayerTU.reactD = float.Parse(fields[18].Substring(3,2)) * .1f; 
 
                     // AI
-                    PlayerXai = GameAI.playerObjects[joe].GetComponent<PlayerAI>();
-                    PlayerXai.passPadFront = float.Parse(line[19].Substring(0,2));
-                    PlayerXai.passPadBack = float.Parse(line[19].Substring(3,2));
-                    PlayerXai.passToBreakawayPct = float.Parse(line[20].Substring(0,2));
-                    PlayerXai.passToBreakawayMin = float.Parse(line[20].Substring(3,1));
-                    PlayerXai.passToBreakawayNow = float.Parse(line[20].Substring(5,1));
-                    PlayerXai.passToDeepestPct = float.Parse(line[20].Substring(7,2));
-                    PlayerXai.passToMostOpenPct = float.Parse(line[20].Substring(10,2));
-                    PlayerXai.passAimAvoidPct = float.Parse(line[21].Substring(0,2));
-                    PlayerXai.passLeadMax = float.Parse(line[21].Substring(3,1));
-                    PlayerXai.PassAimComebackPad = float.Parse(line[21].Substring(5,1));
+                    PlayerXai = GameAI.playerObjects[playerKey].GetComponent<PlayerAI>();
+                    PlayerXai.passPadFront = float.Parse(fields[19].Substring(0,2));
+                    PlayerXai.passPadBack = float.Parse(fields[19].Substring(3,2));
+                    PlayerXai.passToBreakawayPct = float.Parse(fields[20].Substring(0,2));
+                    PlayerXai.passToBreakawayMin = float.Parse(fields[20].Substring(3,1));
+                    PlayerXai.passToBreakawayNow = float.Parse(fields[20].Substring(5,1));
+                    PlayerXai.passToDeepestPct = float.Parse(fields[20].Substring(7,2));
+                    PlayerXai.passToMostOpenPct = float.Parse(fields[20].Substring(10,2));
+                    PlayerXai.passAimAvoidPct = float.Parse(fields[21].Substring(0,2));
+                    PlayerXai.passLeadMax = float.Parse(fields[21].Substring(3,1));
+                    PlayerXai.PassAimComebackPad = float.Parse(fields[21].Substring(5,1));
 
                     // User
-                    PlayerUU = GameAI.playerObjects[joe].GetComponentInChildren<PlayerUU>();
-                    PlayerUU.howHanded = line[22];
-                    PlayerUU.hands = int.Parse(line[23]);
-                    PlayerUU.secBeforePass = float.Parse(line[24]);
-                    PlayerUU.passAccuracy = float.Parse(line[25]);
-                    PlayerUU.UUreact = float.Parse(line[26]);
+                    PlayerUU = GameAI.playerObjects[playerKey].GetComponentInChildren<PlayerUU>();
+                    PlayerUU.howHanded = fields[22];
+                    PlayerUU.hands = int.Parse(fields[23]);
+                    PlayerUU.secBeforePass = float.Parse(fields[24]);
+                    PlayerUU.passAccuracy = float.Parse(fields[25]);
+                    PlayerUU.UUreact = float.Parse(fields[26]);
 
 
                     }
@@ -255,22 +251,22 @@ public class FileStuff : MonoBehaviour
                 string line;
                 while ((line = sr.ReadLine()) != null) 
                 {
-                int[] array = Array.ConvertAll(line.Split(','), int.Parse);
+                int[] fields = Array.ConvertAll(line.Split(','), int.Parse);
 
-                int gameNbr = array[1];
+                int gameNbr = fields[1];
                 
                 if (gameNbr == 0)
                 {
                     recordCnt = recordCnt + 1;
-                    GameStats.seasonCatches[5] += array[12];
-                    GameStats.seasonCatches[6] += array[13];
-                    GameStats.seasonCatches[7] += array[14];
-                    GameStats.seasonCatches[8] += array[15];
-                    GameStats.seasonCatches[9] += array[16];                 
+                    GameStats.seasonCatches[5] += fields[12];
+                    GameStats.seasonCatches[6] += fields[13];
+                    GameStats.seasonCatches[7] += fields[14];
+                    GameStats.seasonCatches[8] += fields[15];
+                    GameStats.seasonCatches[9] += fields[16];                 
                 }
 
-                int friendScore = array[4];
-                int foeScore = array[5];
+                int friendScore = fields[4];
+                int foeScore = fields[5];
                 int gamePoints;
                 if (friendScore > foeScore)
                 {
@@ -289,27 +285,27 @@ public class FileStuff : MonoBehaviour
                 }
 
                 Team.leagueRecords[gameNbr, 0] += gamePoints;
-                Team.leagueRecords[gameNbr, 4] += array[4];
-                Team.leagueRecords[gameNbr, 5] += array[5];
-                Team.leagueRecords[gameNbr, 6] = array[4];
-                Team.leagueRecords[gameNbr, 7] = array[5];
-                Team.leagueRecords[gameNbr, 8] += array[6];
-                Team.leagueRecords[gameNbr, 9] += array[7];
-                Team.leagueRecords[gameNbr, 10] += array[8];
+                Team.leagueRecords[gameNbr, 4] += fields[4];
+                Team.leagueRecords[gameNbr, 5] += fields[5];
+                Team.leagueRecords[gameNbr, 6] = fields[4];
+                Team.leagueRecords[gameNbr, 7] = fields[5];
+                Team.leagueRecords[gameNbr, 8] += fields[6];
+                Team.leagueRecords[gameNbr, 9] += fields[7];
+                Team.leagueRecords[gameNbr, 10] += fields[8];
 
-                int diff = Mathf.Abs(array[9] - 213);
+                int diff = Mathf.Abs(fields[9] - 213);
                 Team.leagueRecords[gameNbr, 11] += diff;
 
-                diff = Mathf.Abs(array[10] - 746);
+                diff = Mathf.Abs(fields[10] - 746);
                 Team.leagueRecords[gameNbr, 12] += diff;
 
-                diff = Mathf.Abs(array[11] - 589);
+                diff = Mathf.Abs(fields[11] - 589);
                 Team.leagueRecords[gameNbr, 13] += diff;
-                Team.leagueRecords[gameNbr, 14] += array[12];
-                Team.leagueRecords[gameNbr, 15] += array[13];
-                Team.leagueRecords[gameNbr, 16] += array[14];
-                Team.leagueRecords[gameNbr, 17] += array[15];
-                Team.leagueRecords[gameNbr, 18] += array[16];
+                Team.leagueRecords[gameNbr, 14] += fields[12];
+                Team.leagueRecords[gameNbr, 15] += fields[13];
+                Team.leagueRecords[gameNbr, 16] += fields[14];
+                Team.leagueRecords[gameNbr, 17] += fields[15];
+                Team.leagueRecords[gameNbr, 18] += fields[16];
 
                 }
                 sr.Close();
@@ -464,19 +460,16 @@ public static void WriteTeamStats(string league)
         string gameNumber = gameNumberInt.ToString();
  
         var textFile = Resources.Load<TextAsset>("TeamFiles/Schedules");
-        var c = textFile.text.Split('\n');    // read all lines into list
-        var l = new List<string>(c);
-
         Team.leagueComputerGames = new int[4];
 
-        foreach (string i in l)
+        foreach (string line in textFile.text.Split('\n'))
         {
-            var line = i.Split(',');
+            var fields = line.Split(',');
             
-            if (line[0] == league && line[1] == gameNumber)
+            if (fields[0] == league && fields[1] == gameNumber)
             {
                 // Setup Hosting 
-                if (line[2] == "0")              // Friend is hosting
+                if (fields[2] == "0")              // Friend is hosting
                 {
                 GameAI.whoIsHome = "Friend";
                 GameAI.onOffense = "Foe";
@@ -487,7 +480,7 @@ public static void WriteTeamStats(string league)
                 GameAI.teamWithBall = "Foe";
 
                 GameAI.teamFriend = "0";
-                GameAI.teamFoe = line[3];
+                GameAI.teamFoe = fields[3];
                 }
                 else                            // Foe is hosting
                 {
@@ -500,13 +493,13 @@ public static void WriteTeamStats(string league)
                 GameAI.teamWithBall = "Friend";
 
                 GameAI.teamFriend = "0";      // We're always team 0
-                GameAI.teamFoe = line[2];     // Foe naome in ordre game
+                GameAI.teamFoe = fields[2];     // Foe naome in ordre game
                 }
                 
-                Team.leagueComputerGames[0] = int.Parse(line[4]);
-                Team.leagueComputerGames[1] = int.Parse(line[5]);
-                Team.leagueComputerGames[2] = int.Parse(line[6]);
-                Team.leagueComputerGames[3] = int.Parse(line[7]);
+                Team.leagueComputerGames[0] = int.Parse(fields[4]);
+                Team.leagueComputerGames[1] = int.Parse(fields[5]);
+                Team.leagueComputerGames[2] = int.Parse(fields[6]);
+                Team.leagueComputerGames[3] = int.Parse(fields[7]);
   
                 return "playGame";
             }

@@ -43,12 +43,12 @@ public class Team : MonoBehaviour
     {
         var textFile = Resources.Load<TextAsset>("TeamFiles/Teams");
         List<string[]> teams = new List<string[]>();
-        foreach (string i in textFile.text.Split('\n'))
+        foreach (string line in textFile.text.Split('\n'))
         {
-            var line = i.Split(',');
-            if (line[0] == league)
+            var fields = line.Split(',');
+            if (fields[0] == league)
             {
-                teams.Add(line);
+                teams.Add(fields);
             }
         }
         return teams;
@@ -56,20 +56,20 @@ public class Team : MonoBehaviour
 
     public static void ReadTeamsGameData(string league, string teamFriend, string teamFoe)
     {
-        foreach (string[] line in ReadTeams(league))
+        foreach (string[] fields in ReadTeams(league))
         {
-            if (line[1] == teamFriend)
+            if (fields[1] == teamFriend)
             {
-                colorFriend = new Color(float.Parse(line[3]), float.Parse(line[4]), float.Parse(line[5]));
-                friendDefCushionXmax = float.Parse(line[6]);
-                friendGoalineKeep = float.Parse(line[7]);
+                colorFriend = new Color(float.Parse(fields[3]), float.Parse(fields[4]), float.Parse(fields[5]));
+                friendDefCushionXmax = float.Parse(fields[6]);
+                friendGoalineKeep = float.Parse(fields[7]);
             }
-            if (line[1] == teamFoe)
+            if (fields[1] == teamFoe)
             {
-                colorFoe = new Color(float.Parse(line[3]), float.Parse(line[4]), float.Parse(line[5]));
-                foeDefCushionXmax = float.Parse(line[6]);
-                foeGoalineKeep = float.Parse(line[7]);
-                foeFourthDown = float.Parse(line[8]);
+                colorFoe = new Color(float.Parse(fields[3]), float.Parse(fields[4]), float.Parse(fields[5]));
+                foeDefCushionXmax = float.Parse(fields[6]);
+                foeGoalineKeep = float.Parse(fields[7]);
+                foeFourthDown = float.Parse(fields[8]);
             }
         }
     }
@@ -80,9 +80,9 @@ public class Team : MonoBehaviour
     public static void ReadTeamLeagueData(string league)
     {
         leagueNames = new string[6];
-        foreach (string[] line in ReadTeams(league))
+        foreach (string[] fields in ReadTeams(league))
         {
-            leagueNames[int.Parse(line[1])] = line[2];
+            leagueNames[int.Parse(fields[1])] = fields[2];
         }
         FileStuff.ReadTeamStats(league);
     }
