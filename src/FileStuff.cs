@@ -517,7 +517,7 @@ public static void WriteTeamStats(string league)
         string path = Application.persistentDataPath + fileName;
  
         float yards = 0;
-        float yards2 = 0;
+        float returnYards = 0;
 
         if (!File.Exists(path))
         {
@@ -541,8 +541,8 @@ public static void WriteTeamStats(string league)
             yards = GameStats.passYards[0] + GameStats.runYards[0] + GameStats.yac[0];
             line1 += "," + yards;
 
-            yards2 = GameStats.interceptReturnYards[0] + GameStats.pickupReturnYards[0];
-            line1 += "," + yards2;
+            returnYards = GameStats.interceptReturnYards[0] + GameStats.pickupReturnYards[0];
+            line1 += "," + returnYards;
 
             line1 += "," + "1111";
             line1 += "," + "123";
@@ -570,8 +570,8 @@ public static void WriteTeamStats(string league)
             yards = GameStats.passYards[5] + GameStats.runYards[5] + GameStats.yac[5];
             line2 += "," + yards;
 
-            yards2 = GameStats.interceptReturnYards[5] + GameStats.pickupReturnYards[5];
-            line2 += "," + yards2;
+            returnYards = GameStats.interceptReturnYards[5] + GameStats.pickupReturnYards[5];
+            line2 += "," + returnYards;
 
             line2 += "," + "1111";
             line2 += "," + "123";

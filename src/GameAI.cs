@@ -212,10 +212,10 @@ public class GameAI : MonoBehaviour
         Random.InitState((int)System.DateTime.Now.Ticks);
 
         // Layer mask passed to the raycast.
-        int LayerIgnoreEventSystem = LayerMask.NameToLayer("Water");
+        int groundLayer = LayerMask.NameToLayer("Water");
         // Bit mask for the single layer named "Water"; the raycasts this mask is passed to test
         // only that layer.
-        layerMask = 1 << LayerIgnoreEventSystem;
+        layerMask = 1 << groundLayer;
     }
 
     public static void LoadAndPlay()
@@ -1166,8 +1166,8 @@ public class GameAI : MonoBehaviour
         // Every lookup by i.ToString() relies on keys "0" to "9" all being present.
         for (int i = 0; i < 10; i++)
         {
-            Vector3 footxyz = playerObjects[i.ToString()].transform.position;
-            distance = Vector3.Distance(Football.transform.position, footxyz);
+            Vector3 playerXYZ = playerObjects[i.ToString()].transform.position;
+            distance = Vector3.Distance(Football.transform.position, playerXYZ);
             if (playerObjects[i.ToString()].CompareTag("Friend") && distance < friendDistance)
             { friendDistance = distance; }
             if (playerObjects[i.ToString()].CompareTag("Foe") && distance < foeDistance)
@@ -1191,8 +1191,8 @@ public class GameAI : MonoBehaviour
 
         for (int i = 0; i < 10; i++)
         {
-            Vector3 footxyz = playerObjects[i.ToString()].transform.position;
-            distance = Vector3.Distance(FootballCS.targetXZ, footxyz);
+            Vector3 playerXYZ = playerObjects[i.ToString()].transform.position;
+            distance = Vector3.Distance(FootballCS.targetXZ, playerXYZ);
             if (playerObjects[i.ToString()].CompareTag("Friend") && distance < friendDistance)
             { friendDistance = distance; }
             if (playerObjects[i.ToString()].CompareTag("Foe") && distance < foeDistance)
@@ -1351,20 +1351,20 @@ public class GameAI : MonoBehaviour
     private void SendPlayersToBench()
     {
         /// BLOCK 13 - Send players to Bench
-        float benchXZ = 42f;
-        float benchXF = 51f;
+        float benchX = 42f;
+        float benchZ = 51f;
         foreach (string p in playersOnOffenseFriend)
         {
-            playerObjects[p].GetComponent<PlayerAI>().headToPosition = new Vector3(benchXZ, 0, benchXF);
-            benchXZ += 4f; // space them out.
+            playerObjects[p].GetComponent<PlayerAI>().headToPosition = new Vector3(benchX, 0, benchZ);
+            benchX += 4f; // space them out.
         }
 
-        benchXZ = 42f; // Reset to start.
-        benchXF = -1f; // other bench
+        benchX = 42f; // Reset to start.
+        benchZ = -1f; // other bench
         foreach (string p in playersOnOffenseFoe)
         {
-            playerObjects[p].GetComponent<PlayerAI>().headToPosition = new Vector3(benchXZ, 0, benchXF);
-            benchXZ += 4f; // space them out.
+            playerObjects[p].GetComponent<PlayerAI>().headToPosition = new Vector3(benchX, 0, benchZ);
+            benchX += 4f; // space them out.
         }
     }
 

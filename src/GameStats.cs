@@ -400,43 +400,43 @@ public class GameStats : MonoBehaviour {
     /// </summary>
     public static string PreparePostData()
     {
-        string posData = GameAI.league + ",";
+        string postData = GameAI.league + ",";
         float dbgTotalYds = 0;
         if (GameAI.whoIsHome == "Friend") {
-            posData += "H";
+            postData += "H";
         }
         else {
-            posData += "A";
+            postData += "A";
         }
-        posData += "," + GameAI.teamFriend + "," + GameAI.scoreFriend;
-        posData += "," + GameAI.teamFoe + "," + GameAI.scoreFoe;
-        posData += "," + catches[0];
-        posData += "," + catchYards[0];
-        posData += "," + completes[0];
-        posData += "," + deflections[0];
-        posData += "," + forcedFumbles[0];
-        posData += "," + incompletes[0];
-        posData += "," + interceptions[0];
-        posData += "," + intercepts[0];
-        posData += "," + interceptReturnYards[0];
-        posData += "," + passes[0];
-        posData += "," + passYards[0];
-        posData += "," + pickups[0];
-        posData += "," + pickupAdvanceYards[0];
-        posData += "," + pickupReturnYards[0];
-        posData += "," + runs[0];
-        posData += "," + runYards[0];
-        posData += "," + strips[0];
-        posData += "," + tackles[0];
-        posData += "," + touchdowns[0];
-        posData += "," + yac[0];
+        postData += "," + GameAI.teamFriend + "," + GameAI.scoreFriend;
+        postData += "," + GameAI.teamFoe + "," + GameAI.scoreFoe;
+        postData += "," + catches[0];
+        postData += "," + catchYards[0];
+        postData += "," + completes[0];
+        postData += "," + deflections[0];
+        postData += "," + forcedFumbles[0];
+        postData += "," + incompletes[0];
+        postData += "," + interceptions[0];
+        postData += "," + intercepts[0];
+        postData += "," + interceptReturnYards[0];
+        postData += "," + passes[0];
+        postData += "," + passYards[0];
+        postData += "," + pickups[0];
+        postData += "," + pickupAdvanceYards[0];
+        postData += "," + pickupReturnYards[0];
+        postData += "," + runs[0];
+        postData += "," + runYards[0];
+        postData += "," + strips[0];
+        postData += "," + tackles[0];
+        postData += "," + touchdowns[0];
+        postData += "," + yac[0];
         for (int i = 0; i <= 4; i++)
         {
             dbgTotalYds += passYards[i]; 
             dbgTotalYds += runYards[i]; 
             dbgTotalYds += yac[i]; 
         }
-        return posData;
+        return postData;
     }
 
     /// <summary>

@@ -338,8 +338,8 @@ public class Playbook : MonoBehaviour
         FootballRB.isKinematic = false;
         // Players are found by a tag equal to the onOffense value, so players must be tagged
         // "Friend" or "Foe".
-        GameObject[] players2 = GameObject.FindGameObjectsWithTag(GameAI.onOffense);
-        foreach (GameObject player in players2)
+        GameObject[] players = GameObject.FindGameObjectsWithTag(GameAI.onOffense);
+        foreach (GameObject player in players)
         {
             PlayerXtu = player.GetComponent<PlayerTU>();
             if (PlayerXtu.playerPOS == "Q")
@@ -388,7 +388,7 @@ public class Playbook : MonoBehaviour
         List<string> lines = new List<string>(textFile.text.Split('\n'));
         int foeTotal = 0;
         int friendCount = 0;
-        int player = 0;
+        int foeCount = 0;
         int friendTotal = 0;
         FoePlays = new String[10];
         FriendPlays = new String[10];
@@ -416,8 +416,8 @@ public class Playbook : MonoBehaviour
                 foeTotal = foeTotal + Int32.Parse(fields[3]);
                 entry.Add(foeTotal.ToString());
                 string joined = string.Join(",", entry.ToArray());
-                FoePlays[player] = joined;
-                player++;
+                FoePlays[foeCount] = joined;
+                foeCount++;
             }
         }
     }

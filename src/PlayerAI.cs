@@ -1007,8 +1007,8 @@ public class PlayerAI : MonoBehaviour
     private string PassSelectBreakawayReceiver(float tmpMinDistance)
     {
         //alt option: find the max he can reach. add in running direction, might need to base this off of speed never mind that's the qb's speed, not the rcv's
-        float _deepestTravel = 0f;
-        string _deepestReceiver = "none";
+        float bestSeparation = 0f;
+        string breakawayReceiver = "none";
         // Expects playersOnOffense to hold five names, including this player, who is skipped.
         for (int i = 0; i <= 4; i++) //each on team
         {
@@ -1028,30 +1028,30 @@ public class PlayerAI : MonoBehaviour
                 if ((receiverXYZ.x - teammateDefenderXYZ.x) * directionAdjust > 1f) //don't pass the receiver if there's a foe that deep
                 {
                     float currentSeparationCandidate = Vector3.Distance(receiverXYZ, teammateDefenderXYZ);
-                    if (currentSeparationCandidate > _deepestTravel)
+                    if (currentSeparationCandidate > bestSeparation)
                     {
                         //should always trigger on first check since target is initalized to none at 0.0;
-                        _deepestTravel = currentSeparationCandidate;
-                        _deepestReceiver = nextReceiver;
+                        bestSeparation = currentSeparationCandidate;
+                        breakawayReceiver = nextReceiver;
                     }
                 }
             }
         }
 
         // The best separation must reach tmpMinDistance, otherwise no receiver is returned.
-        if (_deepestTravel < tmpMinDistance)
+        if (bestSeparation < tmpMinDistance)
         {
-            _deepestReceiver = "none";
+            breakawayReceiver = "none";
         }
 
-        return _deepestReceiver;
+        return breakawayReceiver;
     }
 
     private string PassSelectDeepest()
     {
         string hereBeTeammate = "none";
         //declare a deepest receiver variable of float 
-        float myDeepesXtravel = 0;
+        float deepestXtravel = 0;
         for (int i = 0; i <= 4; i++) //each on team
         {
             string teammateOne = GameAI.playersOnOffense[i];
@@ -1067,10 +1067,10 @@ public class PlayerAI : MonoBehaviour
             if ((teammateOneXYZ.x - transform.position.x) * directionAdjust > 4f)
             {
                 float upFieldDistance = (teammateOneXYZ.x - transform.position.x) * directionAdjust;
-                if (upFieldDistance > myDeepesXtravel)
+                if (upFieldDistance > deepestXtravel)
                 {
                     //should always trigger on first check since target is initalized to none at 0.0;
-                    myDeepesXtravel = upFieldDistance;
+                    deepestXtravel = upFieldDistance;
                     hereBeTeammate = teammateOne;
                 }
             }
@@ -1082,8 +1082,8 @@ public class PlayerAI : MonoBehaviour
     private string PassSelectMostOpen()
     {
         string hereBeTeammate = "none";
-        //declare a deepest receiver variable of float 
-        float myDeepesXtravel = 0;
+        //declare a most open receiver variable of float 
+        float mostOpenDistance = 0;
         for (int i = 0; i <= 4; i++) //each on team
         {
             string teammateOne = GameAI.playersOnOffense[i];
@@ -1105,10 +1105,10 @@ public class PlayerAI : MonoBehaviour
                 Vector3 opPos = GameAI.playerObjects[opponentNameStr].transform.position;
 
                 float finalDistance = Vector3.Distance(teammateOneXYZ, opPos);
-                if (finalDistance > myDeepesXtravel)
+                if (finalDistance > mostOpenDistance)
                 {
                     //should always trigger on first check since target is initalized to none at 0.0;
-                    myDeepesXtravel = finalDistance;
+                    mostOpenDistance = finalDistance;
                     hereBeTeammate = teammateOne;
                 }
             }
