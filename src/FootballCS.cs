@@ -14,7 +14,6 @@ public class FootballCS : MonoBehaviour
     private Transform tf;
     private Collider Collider;
     private GameAI GameAI;
-    private GameObject tempGameObject;
     private GameObject FootballTarget;
     private GameObject FootballCatchXZ;
     private GameObject Field;
@@ -33,8 +32,7 @@ public class FootballCS : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         tf = GetComponent<Transform>();
         Collider = GetComponent<Collider>();
-        tempGameObject = GameObject.Find("Field");
-        GameAI = tempGameObject.GetComponent<GameAI>();
+        GameAI = GameObject.Find("Field").GetComponent<GameAI>();
         FootballTarget = GameObject.Find("FootballTarget");
         FootballCatchXZ = GameObject.Find("FootballCatchXZ");
         Field = GameObject.Find("Field");
@@ -213,8 +211,6 @@ public class FootballCS : MonoBehaviour
 
     void Update()
     {
-        Vector3 ballVelocity = this.GetComponent<Rigidbody>().velocity;
-        Vector3 ballMotionPrediction = this.transform.position + ballVelocity;
     } // End Update()
 
     private float LaunchAngleR(float gravity, float distance, float initialVelocity)

@@ -333,7 +333,7 @@ public class GameStats : MonoBehaviour {
 			passYards[nbr] = passYards[nbr] + yardage;
         }
 		if (reason == "puRet") {
-			pickupReturnYards[nbr] = pickupReturnYards[nbr] + yardage;;
+			pickupReturnYards[nbr] = pickupReturnYards[nbr] + yardage;
         }
 		if (reason == "puAdv") {
 			pickupAdvanceYards[nbr] = pickupAdvanceYards[nbr] + yardage;
@@ -346,7 +346,6 @@ public class GameStats : MonoBehaviour {
         if (nbr <= 4 && reason != "possTD")
         { // nbr 0..4 friendly
             // Friendly players add only to friendTotalYards.
-            foeTotalYards += 0;
             friendTotalYards += yards;
         } else if (nbr  > 4 && reason != "possTd")
         {
@@ -401,7 +400,6 @@ public class GameStats : MonoBehaviour {
     public static string PreparePostData()
     {
         string postData = GameAI.league + ",";
-        float dbgTotalYds = 0;
         if (GameAI.whoIsHome == "Friend") {
             postData += "H";
         }
@@ -430,12 +428,6 @@ public class GameStats : MonoBehaviour {
         postData += "," + tackles[0];
         postData += "," + touchdowns[0];
         postData += "," + yac[0];
-        for (int i = 0; i <= 4; i++)
-        {
-            dbgTotalYds += passYards[i]; 
-            dbgTotalYds += runYards[i]; 
-            dbgTotalYds += yac[i]; 
-        }
         return postData;
     }
 
@@ -515,7 +507,6 @@ public class GameStats : MonoBehaviour {
     public static float OffenseRating()
     {
         float rating = 0;
-        float completionsPct = passes[11] > 0 ? (float) completes[11] / (float) passes[11] : 0f;
 		return rating;
     }
     /// <summary>

@@ -81,12 +81,12 @@ public class HumanStats : MonoBehaviour
         p0Passing.text = "P0 pass att/cmp/int: " + GameStats.passes[0] + " / " + GameStats.completes[0] + " / " + GameStats.interceptions[0];
         // Zero passes gives 0/0, which is NaN as a float, so the percentage reads "NaN" until the
         // first attempt.
-        float completePercentage = (float)GameStats.completes[0] / (float)GameStats.passes[0];
+        float completePercentage = (float)GameStats.completes[0] / GameStats.passes[0];
         completePercentage = Mathf.Round(completePercentage * 100);
         p0Passing2.text = "P0 pct - yds: " + completePercentage + "% - " + GameStats.passYards[0];
         p0Receiving.text = "P0 catches/yac: " + GameStats.catches[0] + " / " + GameStats.yac[0];
-        // If runYards and runs are integers this divides as integers before widening, so 7 yards
-        // on 2 runs shows 3, not 3.5.
+        // runYards is a float, so 7 yards on 2 runs shows 3.5; before the first run it shows NaN
+        // or Infinity.
         float yardsPerCarry = GameStats.runYards[0] / GameStats.runs[0];
         p0Running.text = "P0 runs/yds/ypc: " + GameStats.runs[0] + " / " + GameStats.runYards[0] + " / " + yardsPerCarry;
         p0Defense.text = "P0 tack/deflect/int: " + GameStats.tackles[0] + " / " + GameStats.deflections[0] + " / " + GameStats.intercepts[0];

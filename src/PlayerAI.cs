@@ -451,8 +451,6 @@ public class PlayerAI : MonoBehaviour
                     Vector3 ballPosXYZ = new Vector3(Football.transform.position.x, 0f, Football.transform.position.z);
                     distanceToTarget = Vector3.Distance(transform.position, ballPosXYZ);
 
-                    Vector3 localVelocity = transform.InverseTransformDirection(Football.GetComponent<Rigidbody>().velocity);
-
                     float footballX = Football.transform.position.x;
                     float footballZ = Football.transform.position.z;
                     // FootballCatchXZ is moved to the ball's ground point so other code that reads

@@ -198,7 +198,6 @@ public class PlayerTU : MonoBehaviour
           PlayerAI.QBMOVE = !PlayerAI.QBMOVE;
         }
 
-        Vector3 QBToHead = headToPosition - transform.position;
         Vector3 KeyboardMove = new Vector3(0f, 0f, 0f);
         if (Input.GetKey(KeyCode.S))
         {
@@ -445,10 +444,8 @@ public class PlayerTU : MonoBehaviour
       if (dot < 0.0f)
       {
         float velocityB = GameAI.playerObjects[collision.collider.name].GetComponent<Rigidbody>().velocity.magnitude;
-        float velocityA = rb.velocity.magnitude;
 
         velocityB = (float)System.Math.Round(velocityB, 2);
-        velocityA = (float)System.Math.Round(velocityA, 2);
 
         if (velocityB > 1f)
         {
@@ -773,7 +770,6 @@ public class PlayerTU : MonoBehaviour
 
     if (typeTU != "Z")
     {
-      Vector3 mySelf = transform.position + (transform.forward * 10f);
       // When dead on, the move goes straight to the target, bypassing MovePosition and any banked
       // cut speed.
       if (DEADON == true)

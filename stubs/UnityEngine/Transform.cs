@@ -102,8 +102,6 @@ namespace UnityEngine
         {
             localRotation = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
     }
 
     // Here only a holder of the anchored position, added to a UI object on first use; it is not
