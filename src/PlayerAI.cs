@@ -22,7 +22,6 @@ public class PlayerAI : MonoBehaviour
     public float defCoverX;
     public float defCoverZ;
 
-    //refactoring
     private GameObject Defender;
     private PlayerTU DefenderXtu;
     private PlayerAI OpponentXai;
@@ -162,7 +161,6 @@ public class PlayerAI : MonoBehaviour
         // headToPosition, BLOCKING and TACKLING values.
         CalledUpdate();
 
-        //NEW
         myTU.CalledUpdate();
         myUU.CalledUpdate();
     }
@@ -359,7 +357,6 @@ public class PlayerAI : MonoBehaviour
                             KeepInBounds();
                         }
 
-                        //v.02 -- derived from PlayerPass section of code
                         if (Input.GetMouseButtonDown(0) && Football.transform.parent != null && Football.transform.root.name == name)
                         {
                             RaycastHit hit;

@@ -26,7 +26,6 @@ public class PlayerTU : MonoBehaviour
   private GameAI GameAI;
   private Defense Defense;
   private FootballCS FootballCS;
-  private PlayerAI PlayerAI;
   private FileStuff FileStuff;
 
   private Vector3 beforeCutForward;
@@ -111,7 +110,6 @@ public class PlayerTU : MonoBehaviour
     Defense = Field.GetComponent<Defense>();
     FileStuff = Field.GetComponent<FileStuff>();
     Collider = GetComponent<Collider>();
-    PlayerAI = GetComponent<PlayerAI>();
     Football = GameObject.Find("Football");
     FootballCS = Football.GetComponent<FootballCS>();
     myAI = GetComponent<PlayerAI>();
@@ -154,9 +152,9 @@ public class PlayerTU : MonoBehaviour
     if (GameAI.PREPLAY == false &&
         GameAI.INPLAY == false &&
         GameAI.POSTGAME == false) return;
-    headToPosition = new Vector3(PlayerAI.headToPosition.x,
+    headToPosition = new Vector3(myAI.headToPosition.x,
                                   0,
-                                  PlayerAI.headToPosition.z);
+                                  myAI.headToPosition.z);
     headToDistance = Vector3.Distance(headToPosition, transform.position);
 
     if (GameAI.PREPLAY == true)
@@ -195,7 +193,7 @@ public class PlayerTU : MonoBehaviour
         movePlayer = "N";
         if (Input.GetKeyDown(KeyCode.W))
         {
-          PlayerAI.QBMOVE = !PlayerAI.QBMOVE;
+          myAI.QBMOVE = !myAI.QBMOVE;
         }
 
         Vector3 KeyboardMove = new Vector3(0f, 0f, 0f);
@@ -218,7 +216,7 @@ public class PlayerTU : MonoBehaviour
                                              step);
         rb.MovePosition(newPos);
         beforeCutProjection = transform.position;
-        if (PlayerAI.QBMOVE == true || GameAI.PREPLAY == true)
+        if (myAI.QBMOVE == true || GameAI.PREPLAY == true)
         {
           movePlayer = "Y";
         }
@@ -231,7 +229,7 @@ public class PlayerTU : MonoBehaviour
     {
       movePlayer = "Y";
     }
-    if (name == "5" && GameAI.hasBall == "5" && PlayerAI.QBDROPBACK == true)
+    if (name == "5" && GameAI.hasBall == "5" && myAI.QBDROPBACK == true)
     {
       float QBMOVESTEP = 3f;
       bool QBMOVE = false;
@@ -407,8 +405,8 @@ public class PlayerTU : MonoBehaviour
         else if (GameAI.passer == name)
         {
           GameAI.displayAction +=  "### FIX ### Blocked by someone other than P"  + name + "\n";
-          GameStats.LogStat(PlayerAI.closestOpponent, "deflection");
-          GameAI.displayAction +=  "### FIX ### P" + PlayerAI.closestOpponent + " deflection!\n";
+          GameStats.LogStat(myAI.closestOpponent, "deflection");
+          GameAI.displayAction +=  "### FIX ### P" + myAI.closestOpponent + " deflection!\n";
         }
         else
         {
@@ -679,8 +677,8 @@ public class PlayerTU : MonoBehaviour
 
   private void SpeedChange(float change)
   {
-    if (PlayerAI.BLOCKING == true || PlayerAI.RECEIVING == true ||
-        PlayerAI.TACKLING == true ||
+    if (myAI.BLOCKING == true || myAI.RECEIVING == true ||
+        myAI.TACKLING == true ||
         GameAI.LOOSEBALL == true)
     {
       speed += acceleration;
@@ -696,7 +694,7 @@ public class PlayerTU : MonoBehaviour
     else if (headToDistance < stopDist)
     {
       if (name != "0" ||
-          (name == "0" && PlayerAI.AUTOPILOT == true) ||
+          (name == "0" && myAI.AUTOPILOT == true) ||
           (name == "0" && GameAI.PREPLAY == true)
         )
       {
