@@ -32,10 +32,10 @@ public class FootballCS : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         tf = GetComponent<Transform>();
         Collider = GetComponent<Collider>();
-        GameAI = GameObject.Find("Field").GetComponent<GameAI>();
         FootballTarget = GameObject.Find("FootballTarget");
         FootballCatchXZ = GameObject.Find("FootballCatchXZ");
         Field = GameObject.Find("Field");
+        GameAI = Field.GetComponent<GameAI>();
         AudioMgr = GameObject.Find("AudioManager").GetComponent<AudioMgr>();
         FileStuff = Field.GetComponent<FileStuff>();
         targetXZ = new Vector3(0f, 0f, 0f);
@@ -208,10 +208,6 @@ public class FootballCS : MonoBehaviour
             }
         }
     } // End OnCollisionStay()
-
-    void Update()
-    {
-    } // End Update()
 
     private float LaunchAngleR(float gravity, float distance, float initialVelocity)
     {
